@@ -711,7 +711,7 @@ public class SpawnPlayer : MonoBehaviour {
         GameObject[] spawns = GameObject.FindGameObjectsWithTag("Treasuresprites");
         foreach (GameObject child in spawns)
         {
-            
+            child.tag = "Solid";
         }
     }
 
