@@ -74,7 +74,7 @@ namespace UnityEngine
             }
             foreach (GameObject gameObject in doomed)
             {
-                gameObject.transform.parent?.children.Remove(gameObject.transform);
+                gameObject.transform.parent = null;
                 Remove(gameObject);
             }
             doomed.Clear();
