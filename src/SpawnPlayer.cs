@@ -549,15 +549,14 @@ public class SpawnPlayer : MonoBehaviour {
         spawns = GameObject.FindGameObjectsWithTag("Torch");
         foreach (GameObject child in spawns)
         {
+            GameObject torch = Instantiate(Torch, (new Vector3(child.transform.position.x + 8, child.transform.position.y +8, child.transform.position.z)), child.transform.rotation) as GameObject;
             if (50 > Random.Range(0, 100))
             {
 
-                // The flip is written to the Torch reference before cloning, so each clone copies
-                // its current scale. Nothing here sets it back to 1, so once flipped, later
-                // torches keep the flip.
-                Torch.transform.localScale = new Vector3(-1, 1, 1);
+                // The flip is set on the clone, so the Torch reference keeps its scale and each
+                // torch rolls its own.
+                torch.transform.localScale = new Vector3(-1, 1, 1);
             }
-            Instantiate(Torch, (new Vector3(child.transform.position.x + 8, child.transform.position.y +8, child.transform.position.z)), child.transform.rotation);
         }
     }
 
@@ -566,18 +565,16 @@ public class SpawnPlayer : MonoBehaviour {
         spawns = GameObject.FindGameObjectsWithTag("Statue");
         foreach (GameObject child in spawns)
         {
-            // The order is computed from the bustone reference's own y, so every statue in this
-            // loop gets the same value.
-            bustone.GetComponent<SpriteRenderer>().sortingOrder = -(int)bustone.transform.position.y-4;
+            GameObject statue = Instantiate(bustone, (new Vector3(child.transform.position.x + 8, child.transform.position.y + 8, child.transform.position.z)), child.transform.rotation) as GameObject;
+            // The order is computed from each statue's own y, so lower statues draw in front.
+            statue.GetComponent<SpriteRenderer>().sortingOrder = -(int)statue.transform.position.y-4;
             
             if (50 > Random.Range(0, 100))
             {
 
-                // As with torches, the flip is set on the reference itself and is never reset
-                // here.
-                bustone.transform.localScale = new Vector3(-1, 1, 1);
+                // As with torches, the flip is set on the clone, not on the reference.
+                statue.transform.localScale = new Vector3(-1, 1, 1);
             }
-            Instantiate(bustone, (new Vector3(child.transform.position.x + 8, child.transform.position.y + 8, child.transform.position.z)), child.transform.rotation);
         }
     }
 

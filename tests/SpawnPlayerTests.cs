@@ -163,8 +163,9 @@ public class SpawnPlayerTests
     [Fact]
     public void HagTorchAndStatueSpawn_PlaceTheirPiecesOnTheMarkers()
     {
-        SpawnPlayer spawner = Level(treasureSeed);
-        spawner.bustone.transform.position = new Vector3(0, 10, 0);
+        // This seed's torch rolls are 16 and 35, its statue rolls 26 and 81.
+        SpawnPlayer spawner = Level(8);
+        Children("Entity")[5].position = new Vector3(160, 96, 0);
 
         PlayerLoop.RunFrame();
 
@@ -172,9 +173,10 @@ public class SpawnPlayerTests
         Assert.Null(GameObject.Find("HagSpawn"));
         Assert.Equal(new[] { new Vector3(72, 72, 0), new Vector3(104, 72, 0) }, Positions("Torch(Clone)"));
         GameObject[] statues = Roots("bustone(Clone)");
-        Assert.Equal(new[] { new Vector3(136, 72, 0), new Vector3(168, 72, 0) }, statues.Select(statue => statue.transform.position));
-        Assert.All(statues, statue => Assert.Equal(-14, statue.GetComponent<SpriteRenderer>().sortingOrder));
-        Assert.All(Roots("Torch(Clone)").Concat(statues), piece => Assert.Equal(1, System.Math.Abs(piece.transform.localScale.x)));
+        Assert.Equal(new[] { new Vector3(136, 72, 0), new Vector3(168, 104, 0) }, statues.Select(statue => statue.transform.position));
+        Assert.Equal(new[] { -76, -108 }, statues.Select(statue => statue.GetComponent<SpriteRenderer>().sortingOrder));
+        Assert.Equal(new[] { -1f, -1f, -1f, 1f }, Roots("Torch(Clone)").Concat(statues).Select(piece => piece.transform.localScale.x));
+        Assert.All(new[] { spawner.Torch, spawner.bustone }, prefab => Assert.Equal(new Vector3(1, 1, 1), prefab.transform.localScale));
     }
 
     [Fact]
