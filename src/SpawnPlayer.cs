@@ -122,7 +122,6 @@ public class SpawnPlayer : MonoBehaviour {
         // name.
         if (Application.loadedLevelName != ("Main") && !GameObject.Find("level1songsource(Clone)")) { Instantiate(levelmusic); }
        
-        GameObject thing = GameObject.Find("Collision");
         Destroy(GameObject.Find("tileSheet"));
 
         // A pref of 0 (also the default when unset) turns the overlay and the camera's child
@@ -518,7 +517,6 @@ public class SpawnPlayer : MonoBehaviour {
             // The camera keeps the player's x and y and sits 2000 lower on z.
             Instantiate(playercamera, (new Vector3(child.transform.position.x + 8, child.transform.position.y + 16, child.transform.position.z - 2000)), child.transform.rotation);
         }
-                    GameObject.FindGameObjectsWithTag("playerspawn");
 
         if (GameObject.Find("Entity"))
         {
@@ -549,7 +547,7 @@ public class SpawnPlayer : MonoBehaviour {
         spawns = GameObject.FindGameObjectsWithTag("Torch");
         foreach (GameObject child in spawns)
         {
-            GameObject torch = Instantiate(Torch, (new Vector3(child.transform.position.x + 8, child.transform.position.y +8, child.transform.position.z)), child.transform.rotation) as GameObject;
+            GameObject torch = Instantiate(Torch, (new Vector3(child.transform.position.x + 8, child.transform.position.y +8, child.transform.position.z)), child.transform.rotation);
             if (50 > Random.Range(0, 100))
             {
 
@@ -565,7 +563,7 @@ public class SpawnPlayer : MonoBehaviour {
         spawns = GameObject.FindGameObjectsWithTag("Statue");
         foreach (GameObject child in spawns)
         {
-            GameObject statue = Instantiate(bustone, (new Vector3(child.transform.position.x + 8, child.transform.position.y + 8, child.transform.position.z)), child.transform.rotation) as GameObject;
+            GameObject statue = Instantiate(bustone, (new Vector3(child.transform.position.x + 8, child.transform.position.y + 8, child.transform.position.z)), child.transform.rotation);
             // The order is computed from each statue's own y, so lower statues draw in front.
             statue.GetComponent<SpriteRenderer>().sortingOrder = -(int)statue.transform.position.y-4;
             
@@ -725,7 +723,7 @@ public class SpawnPlayer : MonoBehaviour {
         foreach (GameObject child in spawns)
         {
 
-            GameObject pedistal1 = Instantiate(pedistal, (new Vector3(child.transform.position.x + 7.5f, child.transform.position.y + 12, child.transform.position.z)), child.transform.rotation) as GameObject;
+            GameObject pedistal1 = Instantiate(pedistal, (new Vector3(child.transform.position.x + 7.5f, child.transform.position.y + 12, child.transform.position.z)), child.transform.rotation);
             // The sort order falls as y rises, so lower objects draw in front. For example, y = 40
             // gives order -41.
             pedistal1.GetComponent<SpriteRenderer>().sortingOrder = -(int)pedistal1.transform.position.y - 1;
@@ -733,7 +731,7 @@ public class SpawnPlayer : MonoBehaviour {
 
 
 
-            GameObject loot = Instantiate(Treasure, (new Vector3(child.transform.position.x + 8, child.transform.position.y + 24, child.transform.position.z)), child.transform.rotation) as GameObject;
+            GameObject loot = Instantiate(Treasure, (new Vector3(child.transform.position.x + 8, child.transform.position.y + 24, child.transform.position.z)), child.transform.rotation);
             loot.transform.parent = pedistal1.transform;
 
             loot.GetComponent<SpriteRenderer>().sortingOrder = -(int)loot.transform.position.y - 1;
