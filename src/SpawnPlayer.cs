@@ -742,44 +742,44 @@ public class SpawnPlayer : MonoBehaviour {
 
                 if (treasureskin == 1)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/emeraldOne", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/emeraldOne", typeof(Sprite)) as Sprite;
 
                     // The chosen sprite goes to every object tagged "Treasuresprites", not just
                     // this loot. With several treasures, the last roll sets all of them.
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
                 if (treasureskin == 2)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/emeraldTwo", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/emeraldTwo", typeof(Sprite)) as Sprite;
 
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
                 if (treasureskin == 3)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/emeraldThree", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/emeraldThree", typeof(Sprite)) as Sprite;
 
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
                 if (treasureskin == 4)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/emeraldFour", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/emeraldFour", typeof(Sprite)) as Sprite;
 
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
             }
@@ -790,42 +790,42 @@ public class SpawnPlayer : MonoBehaviour {
 
                 if (treasureskin == 1)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/rubyOne", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/rubyOne", typeof(Sprite)) as Sprite;
 
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
                 if (treasureskin == 2)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/rubyTwo", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/rubyTwo", typeof(Sprite)) as Sprite;
 
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
                 if (treasureskin == 3)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/rubyThree", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/rubyThree", typeof(Sprite)) as Sprite;
 
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
                 if (treasureskin == 4)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/rubyFour", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/rubyFour", typeof(Sprite)) as Sprite;
 
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
             }
@@ -835,42 +835,42 @@ public class SpawnPlayer : MonoBehaviour {
 
                 if (treasureskin == 1)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/sapphireOne", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/sapphireOne", typeof(Sprite)) as Sprite;
 
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
                 if (treasureskin == 2)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/sapphireTwo", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/sapphireTwo", typeof(Sprite)) as Sprite;
 
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
                 if (treasureskin == 3)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/sapphireThree", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/sapphireThree", typeof(Sprite)) as Sprite;
 
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
                 if (treasureskin == 4)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/sapphireFour", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/sapphireFour", typeof(Sprite)) as Sprite;
 
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
             }
@@ -880,72 +880,72 @@ public class SpawnPlayer : MonoBehaviour {
 
                 if (treasureskin == 1)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/treasureOne", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/treasureOne", typeof(Sprite)) as Sprite;
 
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
                 if (treasureskin == 2)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/treasureTwo", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/treasureTwo", typeof(Sprite)) as Sprite;
 
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
                 if (treasureskin == 3)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/treasureThree", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/treasureThree", typeof(Sprite)) as Sprite;
 
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
                 if (treasureskin == 4)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/treasureFour", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/treasureFour", typeof(Sprite)) as Sprite;
 
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
                 if (treasureskin == 5)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/treasureFive", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/treasureFive", typeof(Sprite)) as Sprite;
 
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
                 if (treasureskin == 6)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/treasureSix", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/treasureSix", typeof(Sprite)) as Sprite;
 
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
                 if (treasureskin == 7)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/treasureSeven", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/treasureSeven", typeof(Sprite)) as Sprite;
 
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
             }
@@ -955,32 +955,32 @@ public class SpawnPlayer : MonoBehaviour {
 
                 if (treasureskin == 1)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/wineBottle", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/wineBottle", typeof(Sprite)) as Sprite;
 
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
                 if (treasureskin == 2)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/wineBottleTwo", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/wineBottleTwo", typeof(Sprite)) as Sprite;
 
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
                 if (treasureskin == 3)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/wineTreasure", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/wineTreasure", typeof(Sprite)) as Sprite;
 
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
                
@@ -991,22 +991,22 @@ public class SpawnPlayer : MonoBehaviour {
 
                 if (treasureskin == 1)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/greenOpal", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/greenOpal", typeof(Sprite)) as Sprite;
 
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
                 if (treasureskin == 2)
                 {
-                    Sprite emeraldskin = Resources.Load("Treasures/redOpal", typeof(Sprite)) as Sprite;
+                    Sprite treasuresprite = Resources.Load("Treasures/redOpal", typeof(Sprite)) as Sprite;
 
                     GameObject[] spawnss = GameObject.FindGameObjectsWithTag("Treasuresprites");
                     foreach (GameObject childs in spawnss)
                     {
-                        childs.transform.GetComponent<SpriteRenderer>().sprite = emeraldskin;
+                        childs.transform.GetComponent<SpriteRenderer>().sprite = treasuresprite;
                     }
                 }
               
